@@ -5,6 +5,8 @@ using System.Web;
 using System.ComponentModel;
 using System.Security.Permissions;
 
+[assembly: WebResource("Ajax.Controls.Pager.Pager.js", "text/javascript")]
+
 namespace Ajax.Controls {
     /// <summary>
     /// A full flagged pagination control with ajax behaviors.

@@ -1,0 +1,8 @@
+namespace Ajax.Controls
+{
+    public enum GridSortOrder
+    {
+        Ascending,
+        Descending
+    }
+}
