@@ -206,6 +206,7 @@ namespace Ajax.Controls
             }
             set { ViewState["sortOrderDescendingImage"] = value; }
         }
+
         [Category("Data")]
         [PersistenceMode(PersistenceMode.InnerProperty)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
