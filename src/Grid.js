@@ -190,11 +190,12 @@ Ajax.Controls.Grid.prototype = {
             }
 
             for (var j = 0; j < this._columns.length; j++) {
+                var cellColumn = this._columns[j];
                 var cell = row.insertCell(-1);
-                var value = dataItem[this._columns[j].get_dataField()];
-                cell.style.textAlign = this._columns[j].get_horizontalAlign();
-                cell.style.verticalAlign = this._columns[j].get_verticalAlign();
-                if (this._columns[j].get_formatString().length > 0) value = String.localeFormat(this._columns[j].get_formatString(), value);
+                var value = dataItem[cellColumn.get_dataField()];
+                cell.style.textAlign = cellColumn.get_horizontalAlign();
+                cell.style.verticalAlign = cellColumn.get_verticalAlign();
+                if (cellColumn.get_formatString().length > 0) value = String.localeFormat(cellColumn.get_formatString(), value);
                 cell.appendChild(document.createTextNode(String(value)));
             }
 
