@@ -201,9 +201,9 @@ namespace Ajax.Controls
 
             builder.AppendFormat("new {0}", this.GetType().FullName);
             builder.Append("(");
-            builder.AppendFormat("'{0}', ", this.HeaderText);
-            builder.AppendFormat("'{0}', ", this.DataField);
-            builder.AppendFormat("'{0}', ", this.FormatString);
+            builder.AppendFormat("'{0}', ", HttpUtility.JavaScriptStringEncode(this.HeaderText));
+            builder.AppendFormat("'{0}', ", HttpUtility.JavaScriptStringEncode(this.DataField));
+            builder.AppendFormat("'{0}', ", HttpUtility.JavaScriptStringEncode(this.FormatString));
             builder.AppendFormat("{0}, ", Sortable.ToString().ToLower(CultureInfo.InvariantCulture));
 
             string sortField = string.Empty;
@@ -220,7 +220,7 @@ namespace Ajax.Controls
                 }
             }
 
-            builder.AppendFormat("'{0}', ", sortField);
+            builder.AppendFormat("'{0}', ", HttpUtility.JavaScriptStringEncode(sortField));
             builder.AppendFormat("'{0}', ", headerHorizontalAlign);
             builder.AppendFormat("'{0}', ", headerVerticalAlign);
             builder.AppendFormat("'{0}', ", horizontalAlign);

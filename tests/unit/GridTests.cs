@@ -40,6 +40,13 @@ public class GridTests
     }
 
     [Fact]
+    public void ToJSConstructorEscapesQuotesAndBackslashesInItsStrings()
+    {
+        GridColumn column = new GridColumn { DataField = "Name", HeaderText = @"Product's \ name" };
+        Assert.StartsWith(@"new Ajax.Controls.GridColumn('Product\u0027s \\ name', 'Name', ", column.ToJSConstructor());
+    }
+
+    [Fact]
     public void GridKeepsMarkupAndCodeColumnsAcrossPostback()
     {
         Grid grid = new Grid();
