@@ -36,8 +36,8 @@ namespace Ajax.Controls {
         [DefaultValue("")]
         public string CssClass {
             get {
-                Object onjCssClass = ViewState["cssClass"];
-                return (null == onjCssClass ? String.Empty : (string)onjCssClass);
+                Object objCssClass = ViewState["cssClass"];
+                return (null == objCssClass ? String.Empty : (string)objCssClass);
             }
             set {
                 ViewState["cssClass"] = value;
@@ -51,8 +51,8 @@ namespace Ajax.Controls {
         [DefaultValue("")]
         public string InfoCssClass {
             get {
-                Object onjInfoCssClass = ViewState["infoCssClass"];
-                return (null == onjInfoCssClass ? String.Empty : (string)onjInfoCssClass);
+                Object objInfoCssClass = ViewState["infoCssClass"];
+                return (null == objInfoCssClass ? String.Empty : (string)objInfoCssClass);
             }
             set {
                 ViewState["infoCssClass"] = value;
@@ -65,8 +65,8 @@ namespace Ajax.Controls {
         [DefaultValue("")]
         public string CurrentPageCssClass {
             get {
-                Object onjCurrentPageCssClass = ViewState["currentPageCssClass"];
-                return (null == onjCurrentPageCssClass ? String.Empty : (string)onjCurrentPageCssClass);
+                Object objCurrentPageCssClass = ViewState["currentPageCssClass"];
+                return (null == objCurrentPageCssClass ? String.Empty : (string)objCurrentPageCssClass);
             }
             set {
                 ViewState["currentPageCssClass"] = value;
@@ -79,8 +79,8 @@ namespace Ajax.Controls {
         [DefaultValue("")]
         public string OtherPageCssClass {
             get {
-                Object onjOtherPageCssClass = ViewState["otherPageCssClass"];
-                return (null == onjOtherPageCssClass ? String.Empty : (string)onjOtherPageCssClass);
+                Object objOtherPageCssClass = ViewState["otherPageCssClass"];
+                return (null == objOtherPageCssClass ? String.Empty : (string)objOtherPageCssClass);
             }
             set {
                 ViewState["otherPageCssClass"] = value;
@@ -95,8 +95,8 @@ namespace Ajax.Controls {
         [Localizable(true)]
         public string FirstText {
             get {
-                Object onjFirstText = ViewState["firstText"];
-                return (null == onjFirstText ? DefaultFirstText : (string)onjFirstText);
+                Object objFirstText = ViewState["firstText"];
+                return (null == objFirstText ? DefaultFirstText : (string)objFirstText);
             }
             set {
                 ViewState["firstText"] = value;
@@ -111,8 +111,8 @@ namespace Ajax.Controls {
         [Localizable(true)]
         public string PreviousText {
             get {
-                Object onjPreviousText = ViewState["previousText"];
-                return (null == onjPreviousText ? DefaultPreviousText : (string)onjPreviousText);
+                Object objPreviousText = ViewState["previousText"];
+                return (null == objPreviousText ? DefaultPreviousText : (string)objPreviousText);
             }
             set {
                 ViewState["previousText"] = value;
@@ -127,8 +127,8 @@ namespace Ajax.Controls {
         [Localizable(true)]
         public string NextText {
             get {
-                Object onjNextText = ViewState["nextText"];
-                return (null == onjNextText ? DefaultNextText : (string)onjNextText);
+                Object objNextText = ViewState["nextText"];
+                return (null == objNextText ? DefaultNextText : (string)objNextText);
             }
             set {
                 ViewState["nextText"] = value;
@@ -143,8 +143,8 @@ namespace Ajax.Controls {
         [Localizable(true)]
         public string LastText {
             get {
-                Object onjLastText = ViewState["lastText"];
-                return (null == onjLastText ? DefaultLastText : (string)onjLastText);
+                Object objLastText = ViewState["lastText"];
+                return (null == objLastText ? DefaultLastText : (string)objLastText);
             }
             set {
                 ViewState["lastText"] = value;
@@ -158,8 +158,8 @@ namespace Ajax.Controls {
         [DefaultValue(true)]
         public bool ShowTip {
             get {
-                Object onjShowTip = ViewState["showTip"];
-                return (null == onjShowTip || (bool)onjShowTip);
+                Object objShowTip = ViewState["showTip"];
+                return (null == objShowTip || (bool)objShowTip);
             }
             set {
                 ViewState["showTip"] = value;
@@ -174,8 +174,8 @@ namespace Ajax.Controls {
         [DefaultValue(false)]
         public bool ShowInfo {
             get {
-                Object onjShowInfo = ViewState["showInfo"];
-                return (null != onjShowInfo && (bool)onjShowInfo);
+                Object objShowInfo = ViewState["showInfo"];
+                return (null != objShowInfo && (bool)objShowInfo);
             }
             set {
                 ViewState["showInfo"] = value;
@@ -189,8 +189,8 @@ namespace Ajax.Controls {
         [DefaultValue(true)]
         public bool ShowFirstAndLast {
             get {
-                Object onjShowFirstAndLast = ViewState["showFirstAndLast"];
-                return (null == onjShowFirstAndLast || (bool)onjShowFirstAndLast);
+                Object objShowFirstAndLast = ViewState["showFirstAndLast"];
+                return (null == objShowFirstAndLast || (bool)objShowFirstAndLast);
             }
             set {
                 ViewState["showFirstAndLast"] = value;
@@ -204,8 +204,8 @@ namespace Ajax.Controls {
         [DefaultValue(false)]
         public bool ShowPreviousAndNext {
             get {
-                Object onjShowPreviousAndNext = ViewState["showPreviousAndNext"];
-                return (null != onjShowPreviousAndNext && (bool)onjShowPreviousAndNext);
+                Object objShowPreviousAndNext = ViewState["showPreviousAndNext"];
+                return (null != objShowPreviousAndNext && (bool)objShowPreviousAndNext);
             }
             set {
                 ViewState["showPreviousAndNext"] = value;
@@ -219,8 +219,8 @@ namespace Ajax.Controls {
         [DefaultValue(true)]
         public bool ShowNumbers {
             get {
-                Object onjShowNumbers = ViewState["showNumbers"];
-                return (null == onjShowNumbers || (bool)onjShowNumbers);
+                Object objShowNumbers = ViewState["showNumbers"];
+                return (null == objShowNumbers || (bool)objShowNumbers);
             }
             set {
                 ViewState["showNumbers"] = value;
@@ -237,8 +237,8 @@ namespace Ajax.Controls {
         [DefaultValue(true)]
         public bool UseSlider {
             get {
-                Object onjUseSlider = ViewState["useSlider"];
-                return (null == onjUseSlider || (bool)onjUseSlider);
+                Object objUseSlider = ViewState["useSlider"];
+                return (null == objUseSlider || (bool)objUseSlider);
             }
             set {
                 ViewState["useSlider"] = value;
@@ -252,8 +252,8 @@ namespace Ajax.Controls {
         [DefaultValue(8)]
         public int SliderSize {
             get {
-                Object onjSliderSize = ViewState["sliderSize"];
-                return (null == onjSliderSize ? DefaultSliderSize : (int)onjSliderSize);
+                Object objSliderSize = ViewState["sliderSize"];
+                return (null == objSliderSize ? DefaultSliderSize : (int)objSliderSize);
             }
             set {
                 ViewState["sliderSize"] = value;
@@ -267,8 +267,8 @@ namespace Ajax.Controls {
         [DefaultValue(10)]
         public int RowPerPage {
             get {
-                Object onjRowPerPage = ViewState["rowPerPage"];
-                return (null == onjRowPerPage ? DefaultRowPerPage : (int)onjRowPerPage);
+                Object objRowPerPage = ViewState["rowPerPage"];
+                return (null == objRowPerPage ? DefaultRowPerPage : (int)objRowPerPage);
             }
             set {
                 ViewState["rowPerPage"] = value;
@@ -282,8 +282,8 @@ namespace Ajax.Controls {
         [DefaultValue(1)]
         public int CurrentPage {
             get {
-                Object onjCurrentPage = ViewState["currentPage"];
-                return null == onjCurrentPage ? DefaultCurrentPage : (int)onjCurrentPage;
+                Object objCurrentPage = ViewState["currentPage"];
+                return null == objCurrentPage ? DefaultCurrentPage : (int)objCurrentPage;
             }
             set {
                 ViewState["currentPage"] = value;
@@ -297,8 +297,8 @@ namespace Ajax.Controls {
         [DefaultValue(true)]
         public bool HideOnSinglePage {
             get {
-                Object onjHideOnSinglePage = ViewState["hideOnSinglePage"];
-                return (null == onjHideOnSinglePage || (bool)onjHideOnSinglePage);
+                Object objHideOnSinglePage = ViewState["hideOnSinglePage"];
+                return (null == objHideOnSinglePage || (bool)objHideOnSinglePage);
             }
             set {
                 ViewState["hideOnSinglePage"] = value;
