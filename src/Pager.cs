@@ -91,7 +91,7 @@ namespace Ajax.Controls {
         /// Indicates the text for the first page link
         /// </summary>
         [Category("Appearance")]
-        [DefaultValue("<<")]
+        [DefaultValue(DefaultFirstText)]
         [Localizable(true)]
         public string FirstText {
             get {
@@ -107,7 +107,7 @@ namespace Ajax.Controls {
         /// Indicates the text for the previous page link
         /// </summary>
         [Category("Appearance")]
-        [DefaultValue("<")]
+        [DefaultValue(DefaultPreviousText)]
         [Localizable(true)]
         public string PreviousText {
             get {
@@ -123,7 +123,7 @@ namespace Ajax.Controls {
         /// Indicates the text for the next page link
         /// </summary>
         [Category("Appearance")]
-        [DefaultValue(">")]
+        [DefaultValue(DefaultNextText)]
         [Localizable(true)]
         public string NextText {
             get {
@@ -139,7 +139,7 @@ namespace Ajax.Controls {
         /// Indicates the text for the last page link
         /// </summary>
         [Category("Appearance")]
-        [DefaultValue(">>")]
+        [DefaultValue(DefaultLastText)]
         [Localizable(true)]
         public string LastText {
             get {
@@ -249,7 +249,7 @@ namespace Ajax.Controls {
         /// Indicates the size of the slider (Count of pages/row displays).
         /// </summary>
         [Category("Behavior")]
-        [DefaultValue(8)]
+        [DefaultValue(DefaultSliderSize)]
         public int SliderSize {
             get {
                 Object objSliderSize = ViewState["sliderSize"];
@@ -264,7 +264,7 @@ namespace Ajax.Controls {
         /// Indicates the row per page [page size]
         /// </summary>
         [Category("Appearance")]
-        [DefaultValue(10)]
+        [DefaultValue(DefaultRowPerPage)]
         public int RowPerPage {
             get {
                 Object objRowPerPage = ViewState["rowPerPage"];
@@ -279,7 +279,7 @@ namespace Ajax.Controls {
         /// Indicates the current page number
         /// </summary>
         [Category("Behavior")]
-        [DefaultValue(1)]
+        [DefaultValue(DefaultCurrentPage)]
         public int CurrentPage {
             get {
                 Object objCurrentPage = ViewState["currentPage"];
