@@ -135,7 +135,7 @@ namespace Ajax.Controls
             set { ViewState["showDeleteLink"] = value; }
         }
 
-        [DefaultValue("Select")]
+        [DefaultValue(DefaultSelectLinkText)]
         [Category("Appearance")]
         public string SelectLinkText
         {
@@ -147,7 +147,7 @@ namespace Ajax.Controls
             set { ViewState["selectLinkText"] = value; }
         }
 
-        [DefaultValue("Delete")]
+        [DefaultValue(DefaultDeleteLinkText)]
         [Category("Appearance")]
         public string DeleteLinkText
         {
@@ -351,6 +351,7 @@ namespace Ajax.Controls
 
             if (this.SortOrderDescendingImage != string.Empty)
                 descriptor.AddProperty("sortOrderDescendingImage", this.SortOrderDescendingImage);
+
             string[] columns = new string[this.Columns.Count];
 
             for (int i = 0; i < this.Columns.Count; i++)
